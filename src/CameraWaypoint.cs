@@ -125,6 +125,7 @@ public class CameraWaypoint : MonoBehaviour
 						// No next waypoint ends the level: the checkpoint is cleared, "last
 						// cleared level" only ever rises, and the fade loads the next scene index.
 						waypointNextNumber = 0;
+						isMoving = false;
 						if (PlayerPrefs.HasKey("checkpoint waypoint number"))
 						{
 							PlayerPrefs.DeleteKey("checkpoint waypoint number");

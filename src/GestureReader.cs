@@ -198,7 +198,7 @@ public class GestureReader : MonoBehaviour
         {
             // The tick count in the name lets the same gesture name be saved many times without
             // overwriting earlier files.
-            string fileName = Application.dataPath + "\\Resources\\GestureSets\\" + gestureName + DateTime.Now.Ticks + ".xml";
+            string fileName = Application.dataPath + "/Resources/GestureSets/" + gestureName + DateTime.Now.Ticks + ".xml";
             GestureIO.WriteGesture(candidatePoints, gestureName, fileName);
         }
     }
@@ -209,7 +209,7 @@ public class GestureReader : MonoBehaviour
         {
             // The gesture name comes from the text of the scene object named "InputField".
             string gestureName = GameObject.Find("InputField").GetComponent<InputField>().text;
-            string fileName = Application.dataPath + "\\Resources\\GestureSets\\" + gestureName + DateTime.Now.Ticks + ".xml";
+            string fileName = Application.dataPath + "/Resources/GestureSets/" + gestureName + DateTime.Now.Ticks + ".xml";
             GestureIO.WriteGesture(candidatePoints, gestureName, fileName);
         }
     }

@@ -48,6 +48,13 @@ public class SpellButton : MonoBehaviour {
 		}
 	}
 	
+	public void FillUp (float amount) {
+		curr_charge = Mathf.Clamp(curr_charge + amount, 0, capacity);
+		fill_scale = my_fill.localScale;
+		fill_scale.y = curr_charge / capacity;
+		my_fill.localScale = fill_scale;
+	}
+
 	/// <summary>
 	/// Empties the gauge and darkens the button top over 0.1 s; recharge resumes on the next
 	/// Update.

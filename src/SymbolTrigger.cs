@@ -65,6 +65,13 @@ public class SymbolTrigger : MonoBehaviour {
 		caller.Continue(); // Tell the Main Object to Contiue
 	}
 
+	/// <summary>
+	/// The prompted symbol was drawn.
+	/// </summary>
+	public void hitSymbol () {
+		Continue();
+	}
+
 	public void promptSymbol () {
 
 		hideSymbol = false;	 // Set Symbol to visable
