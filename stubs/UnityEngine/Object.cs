@@ -113,6 +113,12 @@ namespace UnityEngine
 			return value;
 		}
 
+		/// <summary>The components of type T on active objects.</summary>
+		public static T[] FindObjectsOfType<T>() where T : Object
+		{
+			return GameObject.all.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().ToArray();
+		}
+
 		public static void Destroy(Object obj)
 		{
 			if (obj is GameObject g)
