@@ -24,11 +24,11 @@ public abstract class SceneTest
 		for (int i = 0; i < Math.Max(1, (int)Math.Round(seconds / Program.Delta)); i++) EngineHost.Frame(Program.Delta);
 	}
 
-	/// <summary>An inactive object, so that its fields are set before it wakes.</summary>
+	/// <summary>A root object starts inactive, so that its fields are set before it wakes.</summary>
 	protected static GameObject Obj(string name, float z = 0, string tag = "Untagged", Transform parent = null)
 	{
 		var g = new GameObject(name) { tag = tag };
-		g.SetActive(false);
+		g.SetActive(parent != null);
 		g.transform.SetParent(parent);
 		g.transform.position = new Vector3(0, 1, z);
 		return g;
@@ -59,7 +59,7 @@ public abstract class SceneTest
 	protected static GameObject Enemy<TAttack, TAnimation>(float z, Transform parent = null, params object[] attackFields)
 		where TAttack : EnemyAttack where TAnimation : EnemyAnimation
 	{
-		GameObject beacon = Obj("Beacon");
+		GameObject beacon = Obj("Beacon", 0, "Untagged", Obj("Prefabs").transform);
 		beacon.AddComponent<NavMeshAgent>();
 		GameObject enemy = Obj("Enemy", z, "enemy", parent);
 		enemy.AddComponent<SpriteRenderer>().sprite = Sprite("body");
@@ -71,7 +71,6 @@ public abstract class SceneTest
 		GameObject symbol = Obj("Symbol", z, "Untagged", enemy.transform);
 		symbol.AddComponent<SpriteRenderer>().sprite = Sprite("circle");
 		symbol.AddComponent<SymbolController>();
-		symbol.SetActive(true);
 		return enemy;
 	}
 
