@@ -138,8 +138,7 @@ public class RailTests : SceneTest
 	public void OldRailStopsAtEachWaypointStartingItsWaveAndItsPause()
 	{
 		var rail = Rail<CameraWaypointOld>(3);
-		GameObject prefabs = Obj("Prefabs");
-		EnemySpawner spawner = Add<EnemySpawner>(Obj("Spawner", 25), "enemy_prefabs", new[] { Enemy<EnemyAttack, EnemyAnimation>(0, prefabs.transform) });
+		EnemySpawner spawner = Add<EnemySpawner>(Obj("Spawner", 25), "enemy_prefabs", new[] { Enemy<EnemyAttack, EnemyAnimation>() });
 		spawner.gameObject.SetActive(true);
 		Add<EnemySpawnCaller>(waypoints[2].gameObject, "spawn_points", new[] { spawner });
 		waypoints[2].pauseOnReach = true;

@@ -55,23 +55,35 @@ public abstract class SceneTest
 
 	protected static Sprite Sprite(string name) { return new Sprite { name = name }; }
 
-	/// <summary>An enemy with a "circle" symbol; under an inactive parent it is a prefab.</summary>
-	protected static GameObject Enemy<TAttack, TAnimation>(float z, Transform parent = null, params object[] attackFields)
+	/// <summary>An enemy prefab with a "circle" symbol, under an inactive holder as a prefab is out of the scene.</summary>
+	protected static GameObject Enemy<TAttack, TAnimation>(params object[] attackFields)
 		where TAttack : EnemyAttack where TAnimation : EnemyAnimation
 	{
 		GameObject beacon = Obj("Beacon", 0, "Untagged", Obj("Prefabs").transform);
 		beacon.AddComponent<NavMeshAgent>();
-		GameObject enemy = Obj("Enemy", z, "enemy", parent);
+		GameObject enemy = Obj("Enemy", 0, "enemy", beacon.transform.parent);
 		enemy.AddComponent<SpriteRenderer>().sprite = Sprite("body");
 		Add<SphereCollider>(enemy, "isTrigger", true, "radius", 0.3f);
 		enemy.AddComponent<Animator>();
 		Add<TAttack>(enemy, attackFields);
 		enemy.AddComponent<TAnimation>();
 		Add<EnemyMovement>(enemy, "speed", 2f, "normal_dist_from_player", 2f, "beacon_prefab", beacon);
-		GameObject symbol = Obj("Symbol", z, "Untagged", enemy.transform);
+		GameObject symbol = Obj("Symbol", 0, "Untagged", enemy.transform);
 		symbol.AddComponent<SpriteRenderer>().sprite = Sprite("circle");
 		symbol.AddComponent<SymbolController>();
 		return enemy;
+	}
+
+	/// <summary>The enemy that a spawn caller's spawner at z spawns.</summary>
+	protected static EnemyAttack Spawn<TAttack, TAnimation>(float z, params object[] attackFields)
+		where TAttack : EnemyAttack where TAnimation : EnemyAnimation
+	{
+		var spawner = Add<EnemySpawner>(Obj("Spawner", z), "enemy_prefabs", new[] { Enemy<TAttack, TAnimation>(attackFields) });
+		var caller = Add<EnemySpawnCaller>(Obj("Caller"), "spawn_points", new[] { spawner });
+		spawner.gameObject.SetActive(true);
+		caller.gameObject.SetActive(true);
+		caller.CallSpawnPoints();
+		return Enemies.Last();
 	}
 
 	protected static List<Vector2> Stroke(params float[] corners)
