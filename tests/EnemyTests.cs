@@ -57,11 +57,7 @@ public class EnemyTests : SceneTest
 		GameObject second = Obj("Symbol", 0, "Untagged", prefab.transform);
 		second.AddComponent<SpriteRenderer>().sprite = Sprite("line");
 		second.AddComponent<SymbolController>();
-		var spawner = Add<EnemySpawner>(Obj("Spawner", 6), "enemy_prefabs", new[] { prefab });
-		var caller = Add<EnemySpawnCaller>(Obj("Caller"), "spawn_points", new[] { spawner });
-		spawner.gameObject.SetActive(true);
-		caller.CallSpawnPoints();
-		EnemyAttack enemy = Enemies[0];
+		EnemyAttack enemy = Spawn(prefab, 6);
 		enemy.SendMessage("SpawnEnd");
 		Run(0.1f);
 		Reader.readGesture(Circle(400, 300, 80));
@@ -151,11 +147,7 @@ public class EnemyTests : SceneTest
 	public void TurningEnemyIdlesToItsSideUntilAlerted()
 	{
 		Player();
-		var spawner = Add<EnemySpawner>(Obj("Spawner", 6), "enemy_prefabs", new[] { Enemy<EnemyAttack, TurningEnemyAnimation>() }, "is_facing_left", true);
-		var caller = Add<EnemySpawnCaller>(Obj("Caller"), "spawn_points", new[] { spawner });
-		spawner.gameObject.SetActive(true);
-		caller.CallSpawnPoints();
-		EnemyAttack enemy = Enemies[0];
+		EnemyAttack enemy = Spawn(Enemy<EnemyAttack, TurningEnemyAnimation>(), 6, "is_facing_left", true);
 		var animator = enemy.GetComponent<Animator>();
 		Assert.Equal("idle left", animator.state);
 		enemy.SendMessage("IdleToMoveStart");

@@ -78,7 +78,13 @@ public abstract class SceneTest
 	protected static EnemyAttack Spawn<TAttack, TAnimation>(float z, params object[] attackFields)
 		where TAttack : EnemyAttack where TAnimation : EnemyAnimation
 	{
-		var spawner = Add<EnemySpawner>(Obj("Spawner", z), "enemy_prefabs", new[] { Enemy<TAttack, TAnimation>(attackFields) });
+		return Spawn(Enemy<TAttack, TAnimation>(attackFields), z);
+	}
+
+	protected static EnemyAttack Spawn(GameObject prefab, float z, params object[] spawnerFields)
+	{
+		var spawner = Add<EnemySpawner>(Obj("Spawner", z), spawnerFields);
+		Program.Set(spawner, "enemy_prefabs", new[] { prefab });
 		var caller = Add<EnemySpawnCaller>(Obj("Caller"), "spawn_points", new[] { spawner });
 		spawner.gameObject.SetActive(true);
 		caller.gameObject.SetActive(true);
