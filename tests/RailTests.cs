@@ -41,6 +41,7 @@ public class RailTests : SceneTest
 		Assert.Contains("[GUI] triangle\nLevel 2 couldn't be loaded", played);
 		Assert.Equal(1, PlayerPrefs.GetInt("last cleared level"));
 		Assert.False(PlayerPrefs.HasKey("checkpoint waypoint number"));
+		Assert.True(GameObject.Find("SymbolTrigger").GetComponent<SymbolTrigger>().hideSymbol, "the last waypoint is reached once");
 	}
 
 	[Fact]
