@@ -14,25 +14,20 @@ namespace UnityEngine
 			get { return GameObject.all.Where(g => g.tag == "MainCamera" && g.activeInHierarchy).Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled); }
 		}
 
-		/// <summary>Unit direction in the camera's own axes toward a screen pixel, or null when the point is outside the view.</summary>
-		internal Vector3 ViewDirection(Vector3 screen)
-		{
-			float tan = (float)Math.Tan(fieldOfView * Math.PI / 360);
-			float aspect = (float)Screen.width / Screen.height;
-			return new Vector3((2 * screen.x / Screen.width - 1) * tan * aspect, (2 * screen.y / Screen.height - 1) * tan, 1).normalized;
-		}
+		/// <summary>Half the view's height, and width, at one unit in front of the camera.</summary>
+		float HalfHeight { get { return (float)Math.Tan(fieldOfView * Math.PI / 360); } }
+		float HalfWidth { get { return HalfHeight * Screen.width / Screen.height; } }
 
 		public Ray ScreenPointToRay(Vector3 position)
 		{
-			return new Ray(transform.position, transform.rotation * ViewDirection(position));
+			var local = new Vector3((2 * position.x / Screen.width - 1) * HalfWidth, (2 * position.y / Screen.height - 1) * HalfHeight, 1);
+			return new Ray(transform.position, transform.rotation * local);
 		}
 
 		internal bool Sees(Vector3 point)
 		{
 			Vector3 local = Quaternion.Inverse(transform.rotation) * (point - transform.position);
-			float tan = (float)Math.Tan(fieldOfView * Math.PI / 360);
-			float aspect = (float)Screen.width / Screen.height;
-			return local.z > 0 && Math.Abs(local.y) <= local.z * tan && Math.Abs(local.x) <= local.z * tan * aspect;
+			return local.z > 0 && Math.Abs(local.y) <= local.z * HalfHeight && Math.Abs(local.x) <= local.z * HalfWidth;
 		}
 	}
 
