@@ -54,17 +54,23 @@ namespace DG.Tweening
 
 		public static Tweener DOFade(this Image target, float endValue, float duration)
 		{
-			float start = 0;
-			return Make(target, duration, () => start = target.color.a, t => target.color = WithAlpha(target.color, start + (endValue - start) * t));
+			return Fade(target, () => target.color, c => target.color = c, endValue, duration);
 		}
 
 		public static Tweener DOFade(this SpriteRenderer target, float endValue, float duration)
 		{
-			float start = 0;
-			return Make(target, duration, () => start = target.color.a, t => target.color = WithAlpha(target.color, start + (endValue - start) * t));
+			return Fade(target, () => target.color, c => target.color = c, endValue, duration);
 		}
 
-		static Color WithAlpha(Color c, float a) { return new Color(c.r, c.g, c.b, a); }
+		static Tweener Fade(object target, Func<Color> get, Action<Color> set, float endValue, float duration)
+		{
+			float start = 0;
+			return Make(target, duration, () => start = get().a, t =>
+			{
+				Color c = get();
+				set(new Color(c.r, c.g, c.b, start + (endValue - start) * t));
+			});
+		}
 
 		public static Tweener DOColor(this Image target, Color endValue, float duration)
 		{
@@ -97,11 +103,13 @@ namespace DG.Tweening.Plugins.Core.PathCore
 	{
 		readonly PathOptions options;
 		readonly Vector3[] points;
+		readonly float total;
 
 		public Path(PathOptions options, Vector3[] points)
 		{
 			this.options = options;
 			this.points = points;
+			for (int i = 0; i + 1 < points.Length; i++) total += Vector3.Distance(points[i], points[i + 1]);
 		}
 
 		public Vector3 Point(float t)
@@ -116,8 +124,6 @@ namespace DG.Tweening.Plugins.Core.PathCore
 				Vector3 p0 = points[Math.Max(i - 1, 0)], p1 = points[i], p2 = points[i + 1], p3 = points[Math.Min(i + 2, last)];
 				return 0.5f * (2 * p1 + (p2 - p0) * u + (2 * p0 - 5 * p1 + 4 * p2 - p3) * (u * u) + (3 * p1 - p0 - 3 * p2 + p3) * (u * u * u));
 			}
-			float total = 0;
-			for (int i = 0; i < last; i++) total += Vector3.Distance(points[i], points[i + 1]);
 			float left = t * total;
 			for (int i = 0; i < last; i++)
 			{
