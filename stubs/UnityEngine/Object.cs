@@ -123,7 +123,7 @@ namespace UnityEngine
 		{
 			if (obj is GameObject g)
 			{
-				foreach (Transform child in g.transform.Cast<Transform>().ToList()) Destroy(child.gameObject);
+				foreach (Transform child in g.transform) Destroy(child.gameObject);
 				g.transform.SetParent(null);
 				g.destroyed = true;
 				foreach (Component c in g.components) c.destroyed = true;
@@ -175,7 +175,7 @@ namespace UnityEngine
 				if (old != null)
 				{
 					t.SetParent(old.parent, false);
-					foreach (Transform child in old.Cast<Transform>().ToList()) child.SetParent(t, false);
+					foreach (Transform child in old) child.SetParent(t, false);
 					old.SetParent(null);
 					components.Remove(old);
 				}
@@ -224,7 +224,7 @@ namespace UnityEngine
 			{
 				if (c is Behaviour b && activeInHierarchy) b.Wake();
 			}
-			foreach (Transform child in transform.Cast<Transform>().ToList()) child.gameObject.Activate();
+			foreach (Transform child in transform) child.gameObject.Activate();
 		}
 
 		public void SendMessage(string methodName, object value = null)
