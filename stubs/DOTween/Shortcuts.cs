@@ -9,7 +9,7 @@ namespace DG.Tweening
 {
 	public enum PathType { Linear, CatmullRom }
 
-	public enum PathMode { Ignore, Full3D, TopDown2D, Sidescroller2D }
+	public enum PathMode { Full3D }
 
 	public static class ShortcutExtensions
 	{
@@ -48,7 +48,7 @@ namespace DG.Tweening
 				var points = new Vector3[path.Length + 1];
 				points[0] = target.position;
 				path.CopyTo(points, 1);
-				route = new Path(new PathOptions { type = pathType, mode = pathMode }, points);
+				route = new Path(new PathOptions { type = pathType }, points);
 			}, t => target.position = route.Point(t));
 		}
 
@@ -92,7 +92,6 @@ namespace DG.Tweening.Plugins.Options
 	public struct PathOptions
 	{
 		public PathType type;
-		public PathMode mode;
 	}
 }
 

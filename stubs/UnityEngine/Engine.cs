@@ -12,7 +12,7 @@ namespace UnityEngine
 		public static float deltaTime { get; internal set; }
 	}
 
-	public enum KeyCode { None, Space, A, D, S, W, X, LeftArrow, RightArrow, UpArrow, DownArrow }
+	public enum KeyCode { Space, A, D, S, W, X, LeftArrow, RightArrow, UpArrow, DownArrow }
 
 	public static class Input
 	{

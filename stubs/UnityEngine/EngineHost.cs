@@ -20,28 +20,28 @@ namespace UnityEngine
 		/// <summary>The GUI text that the last frame drew, a line each.</summary>
 		public static string GuiText { get { return string.Join("\n", GUI.drawn); } }
 
-		/// <summary>One frame: triggers, Start, Update, due invokes, OnGUI, then a pending level load.</summary>
+		/// <summary>One frame: Start, triggers, Update, due invokes, OnGUI, then a pending level load.</summary>
 		public static void Frame(float deltaTime)
 		{
 			inFrame = true;
 			Time.deltaTime = deltaTime;
 			Time.time += deltaTime;
-			Physics.Step();
 			foreach (MonoBehaviour m in Live().OfType<MonoBehaviour>().Where(m => !m.started))
 			{
 				if (!Running(m)) continue;
 				m.started = true;
 				Messages.Call(m, "Start");
 			}
+			Physics.Step();
 			foreach (Behaviour b in Live())
 			{
 				if (!Running(b)) continue;
 				if (b is MonoBehaviour m) { if (m.started) Messages.Call(m, "Update"); }
 				else b.EngineUpdate();
 			}
-			foreach (MonoBehaviour m in GameObject.all.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<MonoBehaviour>().ToList())
+			foreach (MonoBehaviour m in GameObject.all.SelectMany(g => g.components).OfType<MonoBehaviour>().ToList())
 			{
-				if (!m.destroyed && m.gameObject.activeInHierarchy) m.RunInvokes();
+				if (!m.destroyed) m.RunInvokes();
 			}
 			GUI.drawn.Clear();
 			foreach (MonoBehaviour m in Live().OfType<MonoBehaviour>()) if (Running(m)) Messages.Call(m, "OnGUI");

@@ -89,7 +89,7 @@ namespace UnityEngine
 				foreach (var f in t.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public |
 					System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
 				{
-					if (f.DeclaringType == typeof(MonoBehaviour) || (f.DeclaringType == typeof(Behaviour) && f.Name != "isEnabled")) continue;
+					if (f.IsInitOnly || f.DeclaringType == typeof(MonoBehaviour) || (f.DeclaringType == typeof(Behaviour) && f.Name != "isEnabled")) continue;
 					f.SetValue(to, Remap(f.GetValue(from), map));
 				}
 			}
@@ -128,11 +128,6 @@ namespace UnityEngine
 				g.destroyed = true;
 				foreach (Component c in g.components) c.destroyed = true;
 				GameObject.all.Remove(g);
-			}
-			else if (obj is Component c)
-			{
-				c.destroyed = true;
-				c.gameObject.components.Remove(c);
 			}
 		}
 	}
@@ -229,6 +224,7 @@ namespace UnityEngine
 
 		public void SendMessage(string methodName, object value = null)
 		{
+			if (!activeInHierarchy) return;
 			foreach (Component c in components.ToList())
 			{
 				if (c is MonoBehaviour m) Messages.Call(m, methodName, value);
