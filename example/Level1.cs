@@ -104,7 +104,7 @@ public static class Level1
 		fadePanel.GetComponent<Image>().enabled = false;
 		fadePanel.AddComponent<SceneFadeOut>();
 		GameObject scare = Make("JumpScareImage", Vector3.zero, ui.transform);
-		scare.AddComponent<Image>().color = Color.clear;
+		scare.AddComponent<Image>().color = new Color(1, 1, 1, 0);
 		JumpscareTrigger scareTrigger = Make("ScareTrigger", new Vector3(0, 1, 15)).AddComponent<JumpscareTrigger>();
 		scareTrigger.gameObject.AddComponent<BoxCollider>().isTrigger = true;
 		scareTrigger.jumpscareScript = scare.AddComponent<JumpScare>();

@@ -16,6 +16,7 @@ public static class Program
 
 	static string shownGui = "";
 	static int shownLevel;
+	static float shownHealth = 1;
 
 	public static void Main()
 	{
@@ -92,6 +93,13 @@ public static class Program
 		{
 			shownGui = EngineHost.GuiText;
 			if (shownGui != "") Console.WriteLine("[GUI] " + shownGui.Replace("\n", " | "));
+		}
+		// The health screen's fill, as HealthScreen scales it.
+		GameObject fill = GameObject.Find("HealthFill");
+		if (fill != null && fill.transform.localScale.y != shownHealth)
+		{
+			shownHealth = fill.transform.localScale.y;
+			Console.WriteLine("[health] " + shownHealth.ToString(CultureInfo.InvariantCulture));
 		}
 	}
 

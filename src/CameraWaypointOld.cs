@@ -91,9 +91,8 @@ public class CameraWaypointOld : MonoBehaviour
 		{
 			isMoving = false;
 			isPressed = false;
-			// Stops advancing before the last list, so the empty trailing list is never used as a
-			// destination.
-			if (waypointCurrent < waypointCheckCount - 1)
+			// The last waypoint's arrival counts once too.
+			if (waypointCurrent < waypointCheckCount)
 			{
 				if (destinationObject.GetComponent<EnemySpawnCaller>() != null)
 				{
@@ -104,7 +103,12 @@ public class CameraWaypointOld : MonoBehaviour
 					isPaused = true;
 					pauseEnd = Time.time + destinationObject.GetComponent<WaypointParameters>().pausePeriod;
 				}
-				SetDestination(waypointList[waypointCurrent]);
+				// Stops advancing before the last list, so the empty trailing list is never used as a
+				// destination.
+				if (waypointCurrent < waypointCheckCount - 1)
+				{
+					SetDestination(waypointList[waypointCurrent]);
+				}
 				waypointCurrent++;
 			}
 		}

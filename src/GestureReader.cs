@@ -152,6 +152,8 @@ public class GestureReader : MonoBehaviour
                 if (symbolTrigger != null && !symbolTrigger.hideSymbol && gestureClass.Equals(symbolTrigger.symbolName))
                 {
                     symbolTrigger.hitSymbol();
+                    // One stroke answers one prompt: the next trigger may show the same symbol.
+                    break;
                 }
             }
 

@@ -38,7 +38,7 @@ public class TunnelDiscipleUI : MonoBehaviour
 
 	public void JumpUpBegin()
 	{
-		disciple_image.color = Color.clear;
+		disciple_image.color = new Color(disciple_image.color.r, disciple_image.color.g, disciple_image.color.b, 0);
 		disciple_image.enabled = true;
 		disciple_image.DOFade(1f, leap_time);
 		symbol_image.enabled = true;

@@ -177,6 +177,7 @@ public class EnemyTests : SceneTest
 		Assert.Equal(0, Distance(attack), 2);
 		Assert.True(ui.IsSymbolActive);
 		Assert.True(disciple.enabled);
+		Assert.Equal(1, disciple.color.r);
 		Run(2.1f);
 		Assert.Equal(0.9f, player.PercentHealth, 3);
 		Reader.readGesture(Stroke(400, 450, 400, 150));

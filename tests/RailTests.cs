@@ -36,6 +36,7 @@ public class RailTests : SceneTest
 		System.Console.SetOut(new StreamWriter(System.Console.OpenStandardOutput()) { AutoFlush = true });
 		string played = output.ToString();
 		Assert.Contains("This object \"Lantern\" was tapped!", played);
+		Assert.Contains("[health] 0.9\n", played);
 		Assert.Contains("[GUI] circle", played);
 		Assert.Contains("Jumpscare event was fired!", played);
 		Assert.Contains("[GUI] triangle\nLevel 2 couldn't be loaded", played);
@@ -139,9 +140,12 @@ public class RailTests : SceneTest
 	public void OldRailStopsAtEachWaypointStartingItsWaveAndItsPause()
 	{
 		var rail = Rail<CameraWaypointOld>(3);
-		EnemySpawner spawner = Add<EnemySpawner>(Obj("Spawner", 25), "enemy_prefabs", new[] { Enemy<EnemyAttack, EnemyAnimation>() });
-		spawner.gameObject.SetActive(true);
-		Add<EnemySpawnCaller>(waypoints[2].gameObject, "spawn_points", new[] { spawner });
+		for (int i = 2; i <= 3; i++)
+		{
+			EnemySpawner spawner = Add<EnemySpawner>(Obj("Spawner", 10 * i + 5), "enemy_prefabs", new[] { Enemy<EnemyAttack, EnemyAnimation>() });
+			spawner.gameObject.SetActive(true);
+			Add<EnemySpawnCaller>(waypoints[i].gameObject, "spawn_points", new[] { spawner });
+		}
 		waypoints[2].pauseOnReach = true;
 		waypoints[2].pausePeriod = 0.5f;
 		Run(0.5f);
@@ -152,18 +156,22 @@ public class RailTests : SceneTest
 		Assert.Single(Enemies);
 		Run(1);
 		Assert.Equal(30, rail.transform.position.z);
+		Assert.Equal(2, Enemies.Length);
+		Enemies[1].DeathBegin();
+		Run(1);
+		Assert.Single(Enemies);
 	}
 
 	[Fact]
 	public void SymbolSequencePromptsEachTriggerInTurnThenMovesOn()
 	{
 		var rail = Rail<CameraWaypoint>(2);
-		var triggers = new SymbolTrigger[2];
-		for (int i = 0; i < 2; i++)
+		var triggers = new SymbolTrigger[3];
+		for (int i = 0; i < 3; i++)
 		{
 			GameObject g = Obj("Trigger", 15, "Symbol Trigger");
 			g.AddComponent<SpriteRenderer>();
-			triggers[i] = Add<SymbolTrigger>(g, "spriteStore", new System.Collections.Generic.List<Sprite> { Sprite(i == 0 ? "zigzag" : "line") });
+			triggers[i] = Add<SymbolTrigger>(g, "spriteStore", new System.Collections.Generic.List<Sprite> { Sprite(i < 2 ? "zigzag" : "line") });
 		}
 		var caller = Add<SymbolTriggerCaller>(waypoints[1].gameObject, "symbol_triggers", triggers);
 		foreach (SymbolTrigger t in triggers)
@@ -178,6 +186,9 @@ public class RailTests : SceneTest
 		Reader.readGesture(Stroke(250, 400, 350, 200, 450, 400, 550, 200));
 		Assert.True(triggers[0].hideSymbol);
 		Assert.False(triggers[1].hideSymbol);
+		Reader.readGesture(Stroke(250, 400, 350, 200, 450, 400, 550, 200));
+		Assert.True(triggers[1].hideSymbol);
+		Assert.False(triggers[2].hideSymbol);
 		Assert.False(rail.IsPressed);
 		Reader.readGesture(Stroke(400, 450, 400, 150));
 		Assert.True(rail.IsPressed);
