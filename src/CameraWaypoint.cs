@@ -88,7 +88,7 @@ public class CameraWaypoint : MonoBehaviour
 					List<GameObject> destinationObjectList = new List<GameObject>();
 					GameObject waypointObject;
 					// Only a branch point with pathA set uses the chosen branch; branchChoice
-					// outside 0 to 2 falls back to pathA.
+					// outside 0 to 2, or an unset branch, falls back to pathA.
 					if (destinationObject != null && destinationObject.GetComponent<WaypointParameters>().isABranchPoint &&
 						destinationObject.GetComponent<WaypointParameters>().pathA != null)
 					{
@@ -106,6 +106,10 @@ public class CameraWaypoint : MonoBehaviour
 							default:
 								waypointObject = destinationObject.GetComponent<WaypointParameters>().pathA;
 								break;
+						}
+						if (waypointObject == null)
+						{
+							waypointObject = destinationObject.GetComponent<WaypointParameters>().pathA;
 						}
 						// Branch targets must be named "waypoint" plus a number: Substring(8)
 						// removes those eight letters, so "waypoint12" continues numbering at 13.
@@ -156,6 +160,7 @@ public class CameraWaypoint : MonoBehaviour
 						else
 						{
 							waypointNextNumber = 0;
+							isMoving = false;
 							break;
 						}
 					}

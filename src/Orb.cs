@@ -5,6 +5,7 @@ using DG.Tweening;
 public class Orb : MonoBehaviour {
 	enum OrbType { health, mana }
 	int type;
+	bool is_clicked;
 
 	float amount;
 	float move_time;
@@ -45,6 +46,7 @@ public class Orb : MonoBehaviour {
 		end_pos = in_end_pos;
 
 		type = in_type;
+		is_clicked = false;
 		// Only the two OrbType values set a color; any other type leaves the image clear from
 		// Awake and gives nothing when clicked.
 		switch(type) {
@@ -73,6 +75,11 @@ public class Orb : MonoBehaviour {
 	}
 
 	public void ClickHandler() {
+		// One click per showing; the fade-out it starts ignores further clicks.
+		if (is_clicked) {
+			return;
+		}
+		is_clicked = true;
 		switch(type) {
 			case (int) OrbType.health:
 				if (player_health != null && player_health.IsAlive) {

@@ -66,7 +66,8 @@ public class PlayerHealth : MonoBehaviour {
 	public void Modify (float in_amt) {
 		sem.WaitOne();
 
-		if (is_alive) {
+		// Damage taken while invulnerable after an earlier hit is ignored.
+		if (is_alive && !(in_amt < 0 && is_invulnerable)) {
 			// Health is clamped to 0..max_health, so overkill damage or overhealing is discarded.
 			curr_health = Mathf.Clamp(curr_health + in_amt, 0, max_health);
 			
@@ -98,7 +99,7 @@ public class PlayerHealth : MonoBehaviour {
 				}
 			}
 		} 
-		// else do nothing; player is already dead
+		// else do nothing; player is already dead or invulnerable
 		
 		sem.Release();
 	}

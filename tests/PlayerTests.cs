@@ -30,6 +30,7 @@ public class PlayerTests : SceneTest
 		Assert.Equal(0, flash.color.a, 2);
 		player.Modify(50);
 		Assert.Equal(1, player.PercentHealth);
+		Run(0.4f);
 		player.Modify(-200);
 		Assert.False(player.IsAlive);
 		player.Modify(10);
@@ -38,7 +39,7 @@ public class PlayerTests : SceneTest
 	}
 
 	[Fact]
-	public void SecondHitWithinTheInvulnerabilitySpanFlashesNothing()
+	public void SecondHitWithinTheInvulnerabilitySpanFlashesAndHurtsNothing()
 	{
 		var player = Health();
 		player.Modify(-10);
@@ -46,7 +47,7 @@ public class PlayerTests : SceneTest
 		player.Modify(-10);
 		Run(0.1f);
 		Assert.Equal(0, flash.color.a);
-		Assert.Equal(0.8f, player.PercentHealth, 3);
+		Assert.Equal(0.9f, player.PercentHealth, 3);
 		Run(0.2f);
 		player.Modify(-10);
 		Run(0.1f);
@@ -109,7 +110,7 @@ public class PlayerTests : SceneTest
 	}
 
 	[Fact]
-	public void OrbsFlyHealOrChargeThenFadeAndHide()
+	public void OrbsFlyHealOrChargeOncePerShowingThenFadeAndHide()
 	{
 		var player = Health();
 		Button(0);
@@ -118,6 +119,8 @@ public class PlayerTests : SceneTest
 		Run(0.25f);
 		Assert.Equal(100, health.GetComponent<RectTransform>().anchoredPosition.x, 2);
 		Assert.Equal(Color.green.g, health.GetComponent<Image>().color.g);
+		health.ClickHandler();
+		mana.ClickHandler();
 		health.ClickHandler();
 		mana.ClickHandler();
 		Assert.Equal(0.94f, player.PercentHealth, 3);

@@ -36,7 +36,7 @@ public class RailTests : SceneTest
 		System.Console.SetOut(new StreamWriter(System.Console.OpenStandardOutput()) { AutoFlush = true });
 		string played = output.ToString();
 		Assert.Contains("This object \"Lantern\" was tapped!", played);
-		Assert.Contains("[health] 0.9\n", played);
+		Assert.Contains("[health] 0.95\n", played);
 		Assert.Contains("[GUI] circle", played);
 		Assert.Contains("Jumpscare event was fired!", played);
 		Assert.Contains("[GUI] triangle\nLevel 2 couldn't be loaded", played);
@@ -118,9 +118,13 @@ public class RailTests : SceneTest
 	}
 
 	[Fact]
-	public void CurvePointsJoinOneHopAndAPauseStartsTheNext()
+	public void CurvePointsJoinOneHopAndAPauseStartsTheNextAndTrailingOnesStartNoWaveAgain()
 	{
-		var rail = Rail<CameraWaypoint>(4);
+		var rail = Rail<CameraWaypoint>(5);
+		waypoints[5].isACurvePoint = true;
+		EnemySpawner spawner = Add<EnemySpawner>(Obj("Spawner", 45), "enemy_prefabs", new[] { Enemy<EnemyAttack, EnemyAnimation>() });
+		spawner.gameObject.SetActive(true);
+		Add<EnemySpawnCaller>(waypoints[4].gameObject, "spawn_points", new[] { spawner });
 		waypoints[2].isACurvePoint = true;
 		waypoints[2].transform.position = new Vector3(5, 1, 20);
 		waypoints[3].pauseOnReach = true;
@@ -134,6 +138,9 @@ public class RailTests : SceneTest
 		Assert.Equal(30, rail.transform.position.z);
 		Run(1);
 		Assert.Equal("waypoint4 40", At(rail));
+		rail.KeyMove();
+		Run(0.5f);
+		Assert.Single(Enemies);
 	}
 
 	[Fact]
