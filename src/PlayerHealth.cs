@@ -75,8 +75,7 @@ public class PlayerHealth : MonoBehaviour {
 				my_health_screen.UpdateDisplay(curr_health / max_health);
 			}
 			// assumes in_amt is negative (and therefore the health SHOULD decrease)
-			if (in_amt < 0 && 
-				!is_invulnerable) {
+			if (in_amt < 0) {
 				// Without a health screen, invulnerability is never set.
 				if (my_health_screen != null) {
 					is_invulnerable = true;
