@@ -125,7 +125,6 @@ public class CameraWaypointOld : MonoBehaviour
 		// times.
 		destinationObject = currentDestination[currentDestination.Count - 1];
 		destination = destinationObject.transform;
-        destination.rotation = destination.rotation;
 		WaypointParameters waypointParam = destinationObject.GetComponent<WaypointParameters>();
 		speed = waypointParam.moveTimePeriod;
 		rotationSpeed = waypointParam.rotationTimePeriod;

@@ -50,7 +50,7 @@ namespace PDollarGestureRecognizer
 				// Matching runs in both directions and the smaller result is kept, because
 				// one-sided greedy matching depends on order.
 				var d2 = CloudDistance(points2, points1, i);   
-				min = (float) System.Math.Min(min, System.Math.Min(d1, d2));  
+				min = System.Math.Min(min, System.Math.Min(d1, d2));  
 			}
 
 			return min;
