@@ -22,8 +22,8 @@ public class CameraWaypoint : MonoBehaviour
 	bool positionComplete = true;
 	bool rotationComplete = true;
 	Vector3[] pathList;
-	float speed;
-	float rotationSpeed;
+	float moveTime;
+	float rotationTime;
 	float pauseEnd;
 	bool isPaused;
 	int branchChoice;
@@ -50,9 +50,9 @@ public class CameraWaypoint : MonoBehaviour
 		{
 			waypointNextNumber = PlayerPrefs.GetInt("checkpoint waypoint number");
 			showCheckpointLoadText = true;
-			Sequence footstepLoop = DOTween.Sequence();
-			footstepLoop.PrependInterval(2.0f);
-			footstepLoop.AppendCallback(delegate {
+			Sequence loadTextTimer = DOTween.Sequence();
+			loadTextTimer.PrependInterval(2.0f);
+			loadTextTimer.AppendCallback(delegate {
 				showCheckpointLoadText = false;
 			});
 		}
@@ -173,8 +173,8 @@ public class CameraWaypoint : MonoBehaviour
 							pathList[i] = destinationObjectList[i].transform.position;
 						}
 						WaypointParameters waypointParam = destinationObject.GetComponent<WaypointParameters>();
-						speed = waypointParam.moveTimePeriod;
-						rotationSpeed = waypointParam.rotationTimePeriod;
+						moveTime = waypointParam.moveTimePeriod;
+						rotationTime = waypointParam.rotationTimePeriod;
 						Ease chosenEase;
 						if (waypointParam.useLinearMotion)
 						{
@@ -189,21 +189,21 @@ public class CameraWaypoint : MonoBehaviour
 						if (pathList.Length > 1)
 						{
 							positionComplete = false;
-							currentCameraPosition.DOPath(pathList, speed, PathType.CatmullRom, DG.Tweening.PathMode.Full3D, 5, Color.yellow)
+							currentCameraPosition.DOPath(pathList, moveTime, PathType.CatmullRom, DG.Tweening.PathMode.Full3D, 5, Color.yellow)
 								.SetEase(chosenEase)
 								.OnComplete(OnCurvedPathComplete);
 						}
 						else
 						{
 							positionComplete = false;
-							currentCameraPosition.DOPath(pathList, speed, PathType.Linear, DG.Tweening.PathMode.Full3D, 5, Color.yellow)
+							currentCameraPosition.DOPath(pathList, moveTime, PathType.Linear, DG.Tweening.PathMode.Full3D, 5, Color.yellow)
 								.SetEase(chosenEase)
 								.OnComplete(OnLinearPathComplete);
 						}
 						// Position and rotation tween separately; the arrival step waits until
 						// both completion flags are set.
 						rotationComplete = false;
-						currentCameraPosition.DORotate(destinationObject.transform.rotation.eulerAngles, rotationSpeed)
+						currentCameraPosition.DORotate(destinationObject.transform.rotation.eulerAngles, rotationTime)
 							.SetEase(chosenEase)
 							.OnComplete(OnRotationComplete);
 					}
@@ -231,9 +231,9 @@ public class CameraWaypoint : MonoBehaviour
 				if (checkpointIcon != null)
 				{
 					checkpointIcon.enabled = true;
-					Sequence textLoop = DOTween.Sequence();
-					textLoop.PrependInterval(2.0f);
-					textLoop.AppendCallback(HideCheckpointIcon);
+					Sequence iconTimer = DOTween.Sequence();
+					iconTimer.PrependInterval(2.0f);
+					iconTimer.AppendCallback(HideCheckpointIcon);
 				}
 			}
 			if (destinationObject.GetComponent<EnemySpawnCaller>() != null)

@@ -21,8 +21,8 @@ public class CameraWaypointOld : MonoBehaviour
 	GameObject waypointObject;
 	int waypointCheckCount;
 	int waypointCurrent;
-	float speed;
-	float rotationSpeed;
+	float moveTime;
+	float rotationTime;
 	float pauseEnd;
 	bool isPaused;
 
@@ -82,8 +82,8 @@ public class CameraWaypointOld : MonoBehaviour
 				{
 					nextPathWaypointList[i] = destinationObjectList[i].transform.position;
 				}
-				currentCameraPosition.DOPath(nextPathWaypointList, speed, PathType.CatmullRom, DG.Tweening.PathMode.Full3D, 5, Color.white);
-				currentCameraPosition.DORotate(destination.rotation.eulerAngles, rotationSpeed);
+				currentCameraPosition.DOPath(nextPathWaypointList, moveTime, PathType.CatmullRom, DG.Tweening.PathMode.Full3D, 5, Color.white);
+				currentCameraPosition.DORotate(destination.rotation.eulerAngles, rotationTime);
 			}
 		}
 		// Arrival is detected by no tween running on the camera transform at all.
@@ -126,8 +126,8 @@ public class CameraWaypointOld : MonoBehaviour
 		destinationObject = currentDestination[currentDestination.Count - 1];
 		destination = destinationObject.transform;
 		WaypointParameters waypointParam = destinationObject.GetComponent<WaypointParameters>();
-		speed = waypointParam.moveTimePeriod;
-		rotationSpeed = waypointParam.rotationTimePeriod;
+		moveTime = waypointParam.moveTimePeriod;
+		rotationTime = waypointParam.rotationTimePeriod;
 	}
 
 	public void KeyMove()
